@@ -134,6 +134,10 @@ namespace N1_Updater
                     F_Credential.txtUsername.Text = EmptyIfNull(MyRegistry.Read("User"));                             // User id
                     F_Credential.txtPassword.Text = EmptyIfNull(MyRegistry.Read("Password"));                         // Default password
                     DialogResult dialogResult = F_Credential.ShowDialog();
+                    if (dialogResult == DialogResult.Cancel)
+                    {
+                        IsSetupCancelled = true;
+                    }
 
                     var xmlContent = new XmlDocument();
  
@@ -170,11 +174,6 @@ namespace N1_Updater
                         Username = F_Credential.txtUsername.Text
 
                     };
-
-                    if (dialogResult != DialogResult.Cancel)
-                    {
-                        IsSetupCancelled = true;
-                    }
                 }
             }
             catch { }

@@ -641,6 +641,8 @@ namespace N1_Updater
                     _dbSetupForm_InfoFromN1Engine.SelectedConnection.Password.Length == 0)
                 {
                     MessageBox.Show("Credentials were not entered, so the program is being closed. Please try again later.");
+                    Close();
+                    return;
                 }
                 lblInfo.Text = String.Format("Connection = '{0}' Username = '{1}'",
                     _dbSetupForm_InfoFromN1Engine.SelectedConnection.ConnectionName,
@@ -688,6 +690,10 @@ namespace N1_Updater
                             File.Copy(s, Path.Combine(myTemplates, Path.GetFileName(s)));
                         }
                     }
+                }
+                else
+                {
+                    e.Cancel = true;
                 }
             }
             else

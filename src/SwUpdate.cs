@@ -422,7 +422,7 @@ namespace N1_Updater
 			else
 			{
 				// Make sure the override file directory exists
-				sPath = sPath + @"\Narrative1\Lorlanex Templates\Default Templates\General Use";
+				sPath = sPath + @"\Narrative1\Lorlanex Templates\Default Templates\General Use\";
 				string sMkDirMsg = ForceDirToExist(sPath);
 				if (sMkDirMsg.Length > 0)
 					sMsg = sMkDirMsg;
