@@ -395,7 +395,7 @@ namespace N1_Updater
                     dynamic UpdaterUser = JToken.Parse(responsePrivate.Response);
 
                     // Is the user still active? (if yes, find info, if no: send message and do not allow update.)
-                    if (UpdaterUser?.isActive ?? false)
+                    if ((bool)(UpdaterUser?.isActive ?? false))
                     {
                         // A missing legacyUserId is sent as 0.
                         _UserId = (int)(UpdaterUser?.legacyUserId ?? 0);
@@ -537,6 +537,7 @@ namespace N1_Updater
                 else
                 {
                     _bLoadListOnly = bListOnly;
+                    bContinue = true;
                     _eNextStep = eeSteps.Start;
                     txtStatus.Text = "";
 
