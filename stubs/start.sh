@@ -20,8 +20,11 @@ if [ ! -f "$certs/server.pem" ]; then
     openssl x509 -req -in "$certs/server.csr" -CA "$certs/ca.pem" -CAkey "$certs/ca.key" -CAcreateserial \
         -days 3650 -extfile "$certs/server.ext" -out "$certs/server.pem" 2>/dev/null
 fi
-if ! cmp -s "$certs/ca.pem" /usr/local/share/ca-certificates/n1-service-stand-in.crt; then
-    cp "$certs/ca.pem" /usr/local/share/ca-certificates/n1-service-stand-in.crt
+# A new name for each CA, so that update-ca-certificates hands it on to Mono's store as an added one.
+trusted=/usr/local/share/ca-certificates/n1-service-stand-in-$(openssl x509 -in "$certs/ca.pem" -noout -serial | cut -d= -f2).crt
+if [ ! -f "$trusted" ]; then
+    rm -f /usr/local/share/ca-certificates/n1-service-stand-in*.crt
+    cp "$certs/ca.pem" "$trusted"
     update-ca-certificates >/dev/null 2>&1
 fi
 grep -q ' downloads.example' /etc/hosts || echo "127.0.0.1 $names" >> /etc/hosts
