@@ -64,7 +64,7 @@ namespace N1_Updater.Tests
         }
 
         [Fact]
-        public void DoUpdateIfNeeded_NeverReplacesTheUpdater_NorWritesOutsideItsFolder()
+        public void DoUpdateIfNeeded_NeverReplacesTheUpdater_NorWritesOutsideItsFolder_AndOffersRetryWhenADownloadFails()
         {
             object updater = NewUpdate("N1_Updater.exe", When, 4);
             updater.Call("CheckNeedForUpdate");
@@ -74,6 +74,11 @@ namespace N1_Updater.Tests
             object escaping = NewUpdate("../N1Engine.xla", When, 4);
             Assert.Equal(" File name is not valid ", escaping.Call("CheckNeedForUpdate"));
             Assert.Equal("../N1Engine.xla could not be updated.", escaping.Call("DoUpdateIfNeeded"));
+
+            object unknown = NewUpdate("Unknown.xla", When, 4);
+            unknown.Call("CheckNeedForUpdate");
+            using (Answer<Form>(f => f.DialogResult = DialogResult.Retry, f => f.DialogResult = DialogResult.Cancel))
+                Assert.Equal("Unknown.xla could not be added.", unknown.Call("DoUpdateIfNeeded"));
         }
 
         [Fact]
