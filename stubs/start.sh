@@ -12,7 +12,8 @@ names="auth.service.example api.service.example uat-auth.service.example uat-api
 if [ ! -f "$certs/server.pem" ]; then
     mkdir -p "$certs"
     san=$(printf 'DNS:%s,' $names)
-    openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=N1 service stand-in CA" \
+    # Each CA has a subject of its own: Mono's store files CAs by subject and would drop a new one with an old one's.
+    openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=N1 service stand-in CA $(date +%s)" \
         -keyout "$certs/ca.key" -out "$certs/ca.pem" 2>/dev/null
     openssl req -newkey rsa:2048 -nodes -subj "/CN=auth.service.example" \
         -keyout "$certs/server.key" -out "$certs/server.csr" 2>/dev/null
@@ -20,7 +21,7 @@ if [ ! -f "$certs/server.pem" ]; then
     openssl x509 -req -in "$certs/server.csr" -CA "$certs/ca.pem" -CAkey "$certs/ca.key" -CAcreateserial \
         -days 3650 -extfile "$certs/server.ext" -out "$certs/server.pem" 2>/dev/null
 fi
-# A new name for each CA, so that update-ca-certificates hands it on to Mono's store as an added one.
+# A file name of its own for each CA, so that update-ca-certificates hands it on as an added one.
 trusted=/usr/local/share/ca-certificates/n1-service-stand-in-$(openssl x509 -in "$certs/ca.pem" -noout -serial | cut -d= -f2).crt
 if [ ! -f "$trusted" ]; then
     rm -f /usr/local/share/ca-certificates/n1-service-stand-in*.crt
