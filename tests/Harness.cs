@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Timer = System.Windows.Forms.Timer;
 using Microsoft.Win32;
-using N1_Updater;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -74,12 +73,6 @@ namespace N1_Updater.Tests
             };
             timer.Start();
             return timer;
-        }
-
-        /// <summary>The program's MessageBox, answered with the given button.</summary>
-        public static Timer AnswerMessageBox(DialogResult button)
-        {
-            return Answer<Form>(f => f.DialogResult = button);
         }
 
         public static T Get<T>(this Control form, string name) where T : Control

@@ -147,11 +147,11 @@ namespace N1_Updater.Tests
             SaveConnections(new[] { "Main", "alice", "alice-pw", "Production" });
             using (F_N1Updater main = OpenMainWindow())
             {
-                FieldOf(main).SetValue(main, Enum.Parse(FieldOf(main).FieldType, "UpdateFiles"));
-                using (AnswerMessageBox(DialogResult.No))
+                main.SetField("_eNextStep", Enum.Parse(main.Field("_eNextStep").GetType(), "UpdateFiles"));
+                using (Answer<Form>(f => f.DialogResult = DialogResult.No))
                     main.Close();
                 Assert.True(main.Visible);
-                using (AnswerMessageBox(DialogResult.Yes))
+                using (Answer<Form>(f => f.DialogResult = DialogResult.Yes))
                     main.Close();
                 Assert.True(main.IsDisposed);
             }
@@ -162,11 +162,6 @@ namespace N1_Updater.Tests
         {
             using (var main = new F_N1Updater())
                 Assert.Equal("Report Writer Updater Version 45.67 PROD", main.Text);
-        }
-
-        static System.Reflection.FieldInfo FieldOf(F_N1Updater main)
-        {
-            return typeof(F_N1Updater).GetField("_eNextStep", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
         }
     }
 }
