@@ -129,16 +129,16 @@ namespace N1_Updater.Tests
         }
 
         /// <summary>
-        /// Clicks the button and pumps the window's messages until the run's steps are done; its
+        /// Clicks GO and pumps the window's messages until the run's steps are done; its
         /// message boxes are answered with OK. Returns the status box.
         /// </summary>
-        public static string Go(F_N1Updater main, string button)
+        public static string Go(F_N1Updater main)
         {
             SynchronizationContext before = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             using (Answer(Enumerable.Repeat<Action<Form>>(f => f.DialogResult = DialogResult.OK, 4).ToArray()))
             {
-                main.Get<Button>(button).PerformClick();
+                main.Get<Button>("btnGo").PerformClick();
                 for (DateTime end = DateTime.Now.AddSeconds(60); (bool)main.Field("bContinue") && DateTime.Now < end;)
                 {
                     Application.DoEvents();

@@ -75,7 +75,7 @@ namespace N1_Updater.Tests
             SaveConnections(new[] { "Main", "alice", "alice-pw", "Production" });
             using (F_N1Updater main = OpenMainWindow())
             {
-                string status = Go(main, "btnGo");
+                string status = Go(main);
                 Assert.Contains("* N1Engine.xla needs update", status);
                 Assert.Contains("Appraisal Summary.xls successfully added.", status);
                 Assert.Contains("3 files updated", status);
@@ -88,7 +88,7 @@ namespace N1_Updater.Tests
                 Assert.False(File.Exists(Path.Combine(Lorlanex, "N1_Updater.exe")));
                 Assert.Equal("Build 11-2-2026 9:30 AM", Registry.CurrentUser.OpenSubKey(LorlanexKey).GetValue("Build"));
 
-                status = Go(main, "btnGo");
+                status = Go(main);
                 Assert.Contains("  N1Engine.xla does not need update", status);
                 Assert.Contains("0 files updated", status);
             }
