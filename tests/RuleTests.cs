@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using N1AuthenticatedApiClient;
 using Xunit;
@@ -79,6 +80,24 @@ namespace N1_Updater.Tests
             unknown.Call("CheckNeedForUpdate");
             using (Answer<Form>(f => f.DialogResult = DialogResult.Retry, f => f.DialogResult = DialogResult.Cancel))
                 Assert.Equal("Unknown.xla could not be added.", unknown.Call("DoUpdateIfNeeded"));
+        }
+
+        [Fact]
+        public void Messages_OkForAPermissionProblem_RetryOrCancelWhenAFileIsInUse()
+        {
+            string shown = null;
+            Action<F_Messages> read = f =>
+            {
+                shown = string.Join(",", new[] { "btnOK", "btnRetry", "btnCancel" }.Where(b => f.Get<Button>(b).Visible));
+                f.DialogResult = DialogResult.Retry;
+            };
+            using (Answer(read, read))
+            {
+                new F_Messages().ShowForm(F_Messages.eeMessage.PermissionProblem);
+                Assert.Equal("btnOK", shown);
+                Assert.Equal(DialogResult.Retry, new F_Messages().ShowForm(F_Messages.eeMessage.OfficeBusy));
+                Assert.Equal("btnRetry,btnCancel", shown);
+            }
         }
 
         [Fact]
