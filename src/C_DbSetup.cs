@@ -100,11 +100,11 @@ namespace N1_Updater
                     var allConnections = XDocument.Load($@"{xmlPath}").Root.Descendants()
                         .Select(item => new UserConnection()
                         {
-                            ConnectionName = item.Name.LocalName,
-                            Username = Decrypt(item.Attribute("UserName").Value),
-                            Password = Decrypt(item.Attribute("Password").Value),
-                            Environment = item.Attribute("Environment") != null
-                                ? (n1Environment) Enum.Parse(typeof(n1Environment), item.Attribute("Environment").Value,true)
+                            ConnectionName = XmlConvert.DecodeName(item.Name.LocalName),
+                            Username = Decrypt(item.Attribute("UserName")?.Value ?? ""),
+                            Password = Decrypt(item.Attribute("Password")?.Value ?? ""),
+                            Environment = item.Attribute("Environment") != null && Enum.TryParse(item.Attribute("Environment").Value, true, out n1Environment environment)
+                                ? environment
                                 : n1Environment.Production
                         }).ToList();
                     talkXReader.Close();
@@ -137,6 +137,7 @@ namespace N1_Updater
                     if (dialogResult == DialogResult.Cancel)
                     {
                         IsSetupCancelled = true;
+                        return;
                     }
 
                     var xmlContent = new XmlDocument();
@@ -144,7 +145,7 @@ namespace N1_Updater
                     XmlNode rootNode = xmlContent.CreateElement("RootElement");
                     xmlContent.AppendChild(rootNode);
 
-                    XmlNode UserDetails = xmlContent.CreateElement(F_Credential.txtDatabase.Text);
+                    XmlNode UserDetails = xmlContent.CreateElement(XmlConvert.EncodeLocalName(F_Credential.txtDatabase.Text));
                     XmlAttribute userNameAttr = xmlContent.CreateAttribute("UserName");
                     userNameAttr.Value = Encrypt(F_Credential.txtUsername.Text);
                     UserDetails.Attributes.Append(userNameAttr);

@@ -17,8 +17,8 @@ namespace N1_Updater
         }
 
         /// <summary>
-        /// Opens on the selected connection (the first saved one when none is selected). OK stores
-        /// the typed username and password into dbSetup.SelectedConnection and returns true; with
+        /// Opens on the selected connection (the first saved one when none is selected). OK on a
+        /// connection stores the typed username and password into it and returns true; with
         /// bTemporary the main window's label then shows them. Nothing is saved to AppSettings.xml.
         /// </summary>
         public bool ShowForm(C_DbSetup dbSetup, bool bTemporary)
@@ -31,7 +31,7 @@ namespace N1_Updater
             if (ddlConnection.Items.Count > 0)
                 ddlConnection.SelectedIndex = Math.Max(iSelected, 0);
 
-            if (ShowDialog() != DialogResult.OK)
+            if (ShowDialog() != DialogResult.OK || dbSetup.SelectedConnection == null)
                 return false;
 
             dbSetup.SelectedConnection.Username = txtUsername.Text;

@@ -628,7 +628,7 @@ namespace N1_Updater
 
                 // The credentials dialog is shown once, and again only if the username or password
                 // is still empty.
-                if (_dbSetupForm_InfoFromN1Engine.SelectedConnection.Username.Length == 0 || _dbSetupForm_InfoFromN1Engine.SelectedConnection.Password.Length == 0)
+                if (_dbSetupForm_InfoFromN1Engine.SelectedConnection?.Username.Length == 0 || _dbSetupForm_InfoFromN1Engine.SelectedConnection?.Password.Length == 0)
                 {
                     if (f.ShowForm(_dbSetupForm_InfoFromN1Engine, false) == false)
                     {

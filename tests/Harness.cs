@@ -41,13 +41,14 @@ namespace N1_Updater.Tests
         }
 
         /// <summary>
-        /// Saves AppSettings.xml as the first start does, one connection per (name, username, password, environment).
+        /// Saves AppSettings.xml as the first start does, one connection per (name, username, password, environment);
+        /// a null username is left out.
         /// </summary>
         public static void SaveConnections(params string[][] connections)
         {
             var crypt = (C_DbSetup)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(C_DbSetup));
             var root = new System.Xml.Linq.XElement("RootElement", connections.Select(c => new System.Xml.Linq.XElement(c[0],
-                new System.Xml.Linq.XAttribute("UserName", crypt.Encrypt(c[1])),
+                c[1] == null ? null : new System.Xml.Linq.XAttribute("UserName", crypt.Encrypt(c[1])),
                 new System.Xml.Linq.XAttribute("Password", crypt.Encrypt(c[2])),
                 new System.Xml.Linq.XAttribute("Environment", c[3]))));
             Directory.CreateDirectory(Path.Combine(Home, "AppData", "Roaming", "Narrative1"));

@@ -23,7 +23,7 @@ namespace N1_Updater.Tests
         [Fact]
         public void FirstStart_AsksForTheConnection_SavesItEncrypted_CancelCloses()
         {
-            Registry.CurrentUser.CreateSubKey(N1Key).SetValue("Database", "Main");
+            Registry.CurrentUser.CreateSubKey(N1Key).SetValue("Database", "Main office");
             Registry.CurrentUser.CreateSubKey(N1Key).SetValue("User", "alice");
             string prefilled = null;
             C_DbSetup setup;
@@ -36,23 +36,25 @@ namespace N1_Updater.Tests
             }))
                 setup = new C_DbSetup();
 
-            Assert.Equal("Main/alice", prefilled);
+            Assert.Equal("Main office/alice", prefilled);
             Assert.False(setup.IsSetupCancelled);
-            Assert.Equal(new[] { "MAIN", "alice", "alice-pw", "UAT" }, new[] { setup.SelectedConnection.ConnectionName,
+            Assert.Equal(new[] { "MAIN OFFICE", "alice", "alice-pw", "UAT" }, new[] { setup.SelectedConnection.ConnectionName,
                 setup.SelectedConnection.Username, setup.SelectedConnection.Password, setup.SelectedConnection.Environment.ToString() });
-            XElement saved = XDocument.Load(setup.xmlPath).Root.Element("Main");
+            XElement saved = XDocument.Load(setup.xmlPath).Root.Elements().Single();
             Assert.Equal(setup.Encrypt("alice-pw"), saved.Attribute("Password").Value);
             Assert.NotEqual("alice-pw", saved.Attribute("Password").Value);
+            Assert.Equal("Main office", new C_DbSetup().UserConnections.Single().ConnectionName);
 
             File.Delete(setup.xmlPath);
             using (Answer<F_EnterCredentials>(f => f.CancelButton.PerformClick()))
                 Assert.True(new C_DbSetup().IsSetupCancelled);
+            Assert.False(File.Exists(setup.xmlPath));
         }
 
         [Fact]
         public void SignIn_ListsTheSavedConnections_AndTheLabelShowsThePickedOne()
         {
-            SaveConnections(new[] { "Main", "alice", "alice-pw", "Production" }, new[] { "Qa", "bob", "bob-pw", "other" });
+            SaveConnections(new[] { "Main", "alice", "alice-pw", "Production" }, new[] { "Qa", "bob", "bob-pw", "other" }, new[] { "Old", null, "", "Staging" });
             string shownUsername = null;
             using (F_N1Updater main = OpenMainWindow(f =>
             {
@@ -66,6 +68,9 @@ namespace N1_Updater.Tests
                 Assert.Equal(n1Environment.Other, setup.SelectedConnection.Environment);
                 Assert.Equal("typed-pw", setup.SelectedConnection.Password);
                 Assert.Equal("Connection = 'Qa' Username = 'bob'", main.CurrentConnectionLabelText);
+                // An entry without a username or with an unknown environment is still listed.
+                Assert.Equal(new[] { "Main", "Qa", "Old" }, setup.UserConnections.Select(c => c.ConnectionName));
+                Assert.Equal(n1Environment.Production, setup.UserConnections[2].Environment);
             }
         }
 

@@ -120,16 +120,24 @@ namespace N1_Updater.Tests
         }
 
         [Fact]
-        public void SignIn_EmptyCredentials_AskedOnceMore_ThenTheProgramCloses()
+        public void SignIn_EmptyCredentials_AskedOnceMore_ThenTheProgramCloses_AsAfterAFirstStartWithoutAName()
         {
             SaveConnections(new[] { "Main", "alice", "", "Production" });
             using (F_N1Updater main = OpenMainWindow(f => f.Ok(), f => f.Ok(password: "alice-pw")))
                 Assert.Equal("Connection = 'Main' Username = 'alice'", main.CurrentConnectionLabelText);
 
-            var main2 = new F_N1Updater();
-            using (Answer<Form>(f => f.AcceptButton.PerformClick(), f => f.AcceptButton.PerformClick(), f => f.DialogResult = DialogResult.OK))
-                main2.Show();
-            Assert.True(main2.IsDisposed);
+            foreach (bool firstStart in new[] { false, true })
+            {
+                if (firstStart)
+                    File.Delete(Path.Combine(Home, "AppData", "Roaming", "Narrative1", "AppSettings.xml"));
+                var main2 = new F_N1Updater();
+                using (var answers = Answer<Form>(f => f.AcceptButton.PerformClick(), f => f.AcceptButton.PerformClick(), f => f.DialogResult = DialogResult.OK))
+                {
+                    main2.Show();
+                    Assert.False(answers.Enabled, "the closing message was not shown");
+                }
+                Assert.True(main2.IsDisposed);
+            }
         }
     }
 }
