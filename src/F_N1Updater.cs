@@ -484,6 +484,10 @@ namespace N1_Updater
                         }
                     }
                 }
+                else
+                {
+                    throw new Exception(postResponse.Response);
+                }
 
                 #endregion
 

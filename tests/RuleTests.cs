@@ -109,6 +109,10 @@ namespace N1_Updater.Tests
                 Assert.Equal(Tuple.Create(false, "User 'carol' is no longer active. No update will take place."), GetList(main));
                 ((C_DbSetup)main.Field("_dbSetupForm_InfoFromN1Engine")).SelectedConnection.Password = "wrong";
                 Assert.Equal(Tuple.Create(false, "No record was found corresponding to the name: carol. No update will take place."), GetList(main));
+                ((C_DbSetup)main.Field("_dbSetupForm_InfoFromN1Engine")).SelectedConnection = new UserConnection { Username = "dave", Password = "dave-pw" };
+                Tuple<bool, string> failed = GetList(main);
+                Assert.False(failed.Item1);
+                Assert.Contains("'GetLatestSwRevs'", failed.Item2);
             }
 
             HttpClientResponse refused = Await(new N1ApiClient("https://auth.service.example:8443", "https://api.service.example:8443/api/V1/n1user", "alice", "wrong").GetResponse);
