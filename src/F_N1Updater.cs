@@ -240,10 +240,8 @@ namespace N1_Updater
                                 {
                                     // Open the MySQL msi installer
                                     MessageBox.Show("Update Cycle Completed. A new version of the MySQL ODBC driver is required to continue running Lorlanex. This will be opened and installed now.");
-                                    System.Diagnostics.Process.Start("mysql-connector-odbc-5.3.4-win32.msi");
-
-
                                     runOdbcInstaller = false;
+                                    System.Diagnostics.Process.Start("mysql-connector-odbc-5.3.4-win32.msi");
                                 }
                                 else
                                 {
@@ -450,11 +448,6 @@ namespace N1_Updater
                         // The updater's own executable is never added to the update list.
                         if (string.Compare(row.filename, "N1_Updater.exe", true) != 0)
                         {
-                            if (string.Compare(row.filename, "mysql-connector-odbc-5.3.4-win32.msi", true) == 0)
-                            {
-                                runOdbcInstaller = false;
-                            }
-
                             SwUpdate su = new SwUpdate(row);
                             string sFileName2Show = _bShowVersions ? su.FileNamePrepended : su.FileName;
                             // A non-empty problem string puts the file in the listing with that
@@ -470,6 +463,10 @@ namespace N1_Updater
                                 if (su.IsUpdateNeeded)
                                 {
                                     _lstUpdates.Add(su);
+                                    if (string.Compare(row.filename, "mysql-connector-odbc-5.3.4-win32.msi", true) == 0)
+                                    {
+                                        runOdbcInstaller = true;
+                                    }
                                     _iTotalBytesToDownload += su.FileSize;
                                     sMsg = sMsg + sNewLine + "* " + sFileName2Show + " needs update";
                                 }

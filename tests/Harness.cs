@@ -137,7 +137,7 @@ namespace N1_Updater.Tests
         {
             SynchronizationContext before = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            using (Answer(Enumerable.Repeat<Action<Form>>(f => f.DialogResult = DialogResult.OK, 4).ToArray()))
+            using (Answer(Enumerable.Repeat<Action<Form>>(f => f.DialogResult = DialogResult.OK, 100).ToArray()))
             {
                 main.Get<Button>("btnGo").PerformClick();
                 for (DateTime end = DateTime.Now.AddSeconds(60); (bool)main.Field("bContinue") && DateTime.Now < end;)

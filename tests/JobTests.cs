@@ -83,7 +83,8 @@ namespace N1_Updater.Tests
                 string status = Go(main);
                 Assert.Contains("* N1Engine.xla needs update", status);
                 Assert.Contains("Appraisal Summary.xls successfully added.", status);
-                Assert.Contains("3 files updated", status);
+                Assert.Contains("4 files updated", status);
+                Assert.False(main.runOdbcInstaller);
 
                 var engine = new FileInfo(Path.Combine(Lorlanex, "N1Engine.xla"));
                 Assert.Equal(new DateTime(2026, 11, 2, 9, 30, 0), engine.LastWriteTime);
@@ -109,6 +110,7 @@ namespace N1_Updater.Tests
                 string listing = GetList(main).Item2;
                 Assert.Contains("* 045_67_N1Engine.xla needs update", listing);
                 Assert.Contains("* 045_67_AppraisalSummary.xls needs update", listing);
+                Assert.True(main.runOdbcInstaller);
                 Assert.False(File.Exists(Path.Combine(Lorlanex, "N1Engine.xla")));
             }
         }
