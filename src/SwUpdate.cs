@@ -480,7 +480,7 @@ namespace N1_Updater
 				// Make the My Templates Path
 				sPath = sPath + @"My Templates\General Use\";
 				if (System.IO.Directory.Exists(sPath))
-					return "";
+					return sPath;
 
 				string sMkDirMsg = ForceDirToExist(sPath);
 				if (sMkDirMsg.Length > 0)
