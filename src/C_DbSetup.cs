@@ -103,7 +103,7 @@ namespace N1_Updater
                             ConnectionName = XmlConvert.DecodeName(item.Name.LocalName),
                             Username = Decrypt(item.Attribute("UserName")?.Value ?? ""),
                             Password = Decrypt(item.Attribute("Password")?.Value ?? ""),
-                            Environment = item.Attribute("Environment") != null && Enum.TryParse(item.Attribute("Environment").Value, true, out n1Environment environment)
+                            Environment = Enum.TryParse(item.Attribute("Environment")?.Value, true, out n1Environment environment)
                                 ? environment
                                 : n1Environment.Production
                         }).ToList();
