@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using Microsoft.Win32;
 using System.Xml.Linq;
 using System.IO;
 using System.Windows.Forms;

@@ -1,7 +1,3 @@
-using System.Data.SqlClient;
-using System.Net.Http;
-using System.Runtime.Serialization.Json;
-
 namespace N1_Updater
 {
     public class ExcelSoftwareRevisionSearchModel

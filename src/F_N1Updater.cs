@@ -9,10 +9,6 @@ using N1AuthenticatedApiClient;
 using Newtonsoft.Json.Linq;
 
 using Microsoft.Win32;
-using System.Data;
-using System.Data.Common;
-using System.Data.Odbc;
-using Newtonsoft.Json;
 
 namespace N1_Updater
 {

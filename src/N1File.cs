@@ -1,9 +1,3 @@
-using Microsoft.Win32;
-using System.Windows.Forms;
-
-
-
-
 namespace N1_Updater
 {
     public class N1File
@@ -16,6 +10,4 @@ namespace N1_Updater
         public string isUpToDate { get; set; }
         public string swRev { get; set; }
     }
-
- 
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Data.SqlClient;
 using System.IO;
 using System.Net;
 using System.Windows.Forms;
