@@ -75,7 +75,7 @@ namespace N1_Updater
 
         public C_DbSetup()
         {
-            var entryNotFound = true;
+            var entryFound = true;
             try
             {
                 ModifyRegistry MyRegistry = new ModifyRegistry();
@@ -85,18 +85,18 @@ namespace N1_Updater
                 RegName = EmptyIfNull(MyRegistry.Read("Name"));
                 DefaultTemplates = EmptyIfNull(MyRegistry.Read("Narrative1 Templates"));
                 IsSqlServer = ("True" == MyRegistry.Read("MSSQLVersion"));
-                Is64Bit = (false);     // always 32 bit
+                Is64Bit = false;     // always 32 bit
 
                 IsPro = ("True" == MyRegistry.Read("IsPro"));
 
 
-                if (File.Exists($@"{xmlPath}"))
+                if (File.Exists(xmlPath))
                 {
-                    XmlTextReader talkXReader = new XmlTextReader($@"{xmlPath}");
-                    talkXReader.XmlResolver = null;
-                    XmlDocument articleList = new XmlDocument();
-                    articleList.Load(talkXReader);
-                    var allConnections = XDocument.Load($@"{xmlPath}").Root.Descendants()
+                    XmlTextReader settingsReader = new XmlTextReader(xmlPath);
+                    settingsReader.XmlResolver = null;
+                    XmlDocument settingsDocument = new XmlDocument();
+                    settingsDocument.Load(settingsReader);
+                    var allConnections = XDocument.Load(xmlPath).Root.Descendants()
                         .Select(item => new UserConnection()
                         {
                             ConnectionName = XmlConvert.DecodeName(item.Name.LocalName),
@@ -106,25 +106,25 @@ namespace N1_Updater
                                 ? environment
                                 : n1Environment.Production
                         }).ToList();
-                    talkXReader.Close();
+                    settingsReader.Close();
                     if (allConnections.Count > 0)
                     {
                         UserConnections.AddRange(allConnections);                     
                     }
                     else
                     {
-                        if (File.Exists(@"" + xmlPath)) File.Delete(@"" + xmlPath);
-                        entryNotFound = false;
+                        if (File.Exists(xmlPath)) File.Delete(xmlPath);
+                        entryFound = false;
                     }
 
                 }
                 else
                 {
-                    entryNotFound = false;
+                    entryFound = false;
                 }
 
 
-                if (!entryNotFound)
+                if (!entryFound)
                 {
                     // display credential dialog
                     F_EnterCredentials F_Credential = new F_EnterCredentials();
@@ -144,20 +144,20 @@ namespace N1_Updater
                     XmlNode rootNode = xmlContent.CreateElement("RootElement");
                     xmlContent.AppendChild(rootNode);
 
-                    XmlNode UserDetails = xmlContent.CreateElement(XmlConvert.EncodeLocalName(F_Credential.txtDatabase.Text));
+                    XmlNode userDetails = xmlContent.CreateElement(XmlConvert.EncodeLocalName(F_Credential.txtDatabase.Text));
                     XmlAttribute userNameAttr = xmlContent.CreateAttribute("UserName");
                     userNameAttr.Value = Encrypt(F_Credential.txtUsername.Text);
-                    UserDetails.Attributes.Append(userNameAttr);
+                    userDetails.Attributes.Append(userNameAttr);
                     XmlAttribute passwordAttr = xmlContent.CreateAttribute("Password");
                     passwordAttr.Value = Encrypt(F_Credential.txtPassword.Text);
-                    UserDetails.Attributes.Append(passwordAttr);
+                    userDetails.Attributes.Append(passwordAttr);
                     XmlAttribute attrEnvironment = xmlContent.CreateAttribute("Environment");
                     attrEnvironment.Value = F_Credential.ddlEnvironment.Text;
-                    UserDetails.Attributes.Append(attrEnvironment);
+                    userDetails.Attributes.Append(attrEnvironment);
 
-                    rootNode.AppendChild(UserDetails);
+                    rootNode.AppendChild(userDetails);
                     Directory.CreateDirectory(Environment.GetEnvironmentVariable("USERPROFILE") + @"\AppData\Roaming\Narrative1");
-                    xmlContent.Save($@"{xmlPath}");
+                    xmlContent.Save(xmlPath);
                     UserConnections.Add(new UserConnection()
                     {
                         ConnectionName = F_Credential.txtDatabase.Text.ToUpper(),
@@ -197,8 +197,8 @@ namespace N1_Updater
             long NameLen = name.Length;
             for (var w = 1; w <= NameLen; w++)
             {
-                char NameDec = (char)(Convert.ToChar(name.Substring(w - 1, 1)) + NameLen);
-                NewName = NewName + NameDec;
+                char NameEnc = (char)(Convert.ToChar(name.Substring(w - 1, 1)) + NameLen);
+                NewName = NewName + NameEnc;
             }
             return NewName;
 
