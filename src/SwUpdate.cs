@@ -17,9 +17,6 @@ namespace N1_Updater
 		public const string UP_TO_DATE = " is up to date.";
 		public const string DATE_FAIL = " has wrong date.";
 
-		Microsoft.Win32.RegistryKey programPath;
-		object objPath;
-
 		private static string RootPath = @"https://downloads.example/Updater/";
 
 		public static string DefaultTemplatePath;
@@ -186,7 +183,7 @@ namespace N1_Updater
 				return FileName + FAILURE;
 
 			if (!IsUpdateNeeded)
-				return string.Format("{0} is up to date.", FileName);
+				return FileName + UP_TO_DATE;
 
 			// When updating N1_Updater.exe, we need to refer the user
 			// to download a new copy of the Excel workbook instead.
@@ -212,7 +209,7 @@ namespace N1_Updater
 					return "Could not find word startup folder.";
 				}
 			}
-			string sPrependedPath;
+			string sErrorMsg;
 			while (System.IO.File.Exists(sDir + FileNamePrepended))
 			{
 				// If this is left here, then the next time it needs an update
@@ -224,12 +221,12 @@ namespace N1_Updater
 				}
 				catch (Exception ex)
 				{
-					sPrependedPath = String.Format("Unable to delete the old file named: {0}{1}The following error was reported:{2}{3}",
+					sErrorMsg = String.Format("Unable to delete the old file named: {0}{1}The following error was reported:{2}{3}",
 									FileNamePrepended,
 									Environment.NewLine,
 									Environment.NewLine,
 									ex.Message);
-					DialogResult result = MessageBox.Show(sPrependedPath + sExtraMsg, "Retry?", MessageBoxButtons.RetryCancel);
+					DialogResult result = MessageBox.Show(sErrorMsg + sExtraMsg, "Retry?", MessageBoxButtons.RetryCancel);
 					if (result == DialogResult.Cancel)
 					{
 						if (IsFileNeeded)
@@ -252,7 +249,7 @@ namespace N1_Updater
 				}
 				catch (Exception ex)
 				{
-					sPrependedPath = String.Format("Could not download file named:{0}{1}The following error was reported:{2}{3}{4}Root Path:{5}{6}FileNamePrepended: {7}{8} Directory: {9}",
+					sErrorMsg = String.Format("Could not download file named:{0}{1}The following error was reported:{2}{3}{4}Root Path:{5}{6}FileNamePrepended: {7}{8} Directory: {9}",
 									FileNamePrepended,
 									Environment.NewLine,
 									Environment.NewLine,
@@ -263,7 +260,7 @@ namespace N1_Updater
 									FileNamePrepended,
 									Environment.NewLine,
 									sDir);
-					DialogResult result = MessageBox.Show(sPrependedPath + sExtraMsg, "Retry?", MessageBoxButtons.RetryCancel);
+					DialogResult result = MessageBox.Show(sErrorMsg + sExtraMsg, "Retry?", MessageBoxButtons.RetryCancel);
 					if (result == DialogResult.Cancel)
 					{
 						if (IsFileNeeded)
@@ -305,8 +302,8 @@ namespace N1_Updater
 				}
 				catch (Exception ex)
 				{
-					sPrependedPath = "Could not rename file named: " + FileName + ". " + System.Environment.NewLine + "The following error was reported: " + System.Environment.NewLine + ex.Message + System.Environment.NewLine;
-					DialogResult result = MessageBox.Show(sPrependedPath + sExtraMsg, "Retry?", MessageBoxButtons.RetryCancel);
+					sErrorMsg = "Could not rename file named: " + FileName + ". " + System.Environment.NewLine + "The following error was reported: " + System.Environment.NewLine + ex.Message + System.Environment.NewLine;
+					DialogResult result = MessageBox.Show(sErrorMsg + sExtraMsg, "Retry?", MessageBoxButtons.RetryCancel);
 					if (result == DialogResult.Cancel)
 					{
 						if (IsFileNeeded)
@@ -337,10 +334,10 @@ namespace N1_Updater
 			}
 			catch (Exception ex)
 			{
-				sPrependedPath = String.Format("Could not set date for file named: {0}.{1}The following error was reported: {2}{3}{4}",
+				sErrorMsg = String.Format("Could not set date for file named: {0}.{1}The following error was reported: {2}{3}{4}",
 					FileName, Environment.NewLine, Environment.NewLine, ex.Message, Environment.NewLine);
 
-				MessageBox.Show(sPrependedPath + sExtraMsg);
+				MessageBox.Show(sErrorMsg + sExtraMsg);
 				return string.Format("{0}{1}", FileName, DATE_FAIL);
 			}
 
