@@ -20,8 +20,6 @@ namespace N1_Updater
 
         RegistryKey programPath;
 
-        object objPath;
-
         string APP_PATH;
 
         eeSteps _eNextStep = eeSteps.Finished;
@@ -67,14 +65,13 @@ namespace N1_Updater
         public F_N1Updater()
         {
             InitializeComponent();
-            this.Text = ("Report Writer Updater Version " + GetInformationalVersion());
+            this.Text = "Report Writer Updater Version " + GetInformationalVersion();
         }   // public F_N1Updater()
 
         public string GetInformationalVersion()
         {
             // ProductVersion is read from the version resource of the running assembly's file.
-            string retval = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).ProductVersion;
-            return retval;
+            return FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).ProductVersion;
         }   // public string GetInformationalVersion()
 
         async Task DoNextStep()
@@ -160,17 +157,17 @@ namespace N1_Updater
                             {
                                 SwUpdate u = _lstUpdates[_iNextUpdate];
                                 sMsg = u.DoUpdateIfNeeded();
-                                int nLen = " successfully replaced.".Length;
+                                int nLen = SwUpdate.SUCCESS.Length;
                                 // A file counts as updated only when the returned message ends in
                                 // one of these two exact phrases. If that wording changes, the
                                 // count falls short of _nFilesToBeUpdated and Finished reports
                                 // that not all files were updated.
-                                if (sMsg.Substring(sMsg.Length - nLen) == " successfully replaced.")
+                                if (sMsg.Substring(sMsg.Length - nLen) == SwUpdate.SUCCESS)
                                 {
                                     _nFilesThatHaveBeenUpdated++;
                                 }
-                                nLen = " successfully added.".Length;
-                                if (sMsg.Substring(sMsg.Length - nLen) == " successfully added.")
+                                nLen = SwUpdate.SUCCESSADD.Length;
+                                if (sMsg.Substring(sMsg.Length - nLen) == SwUpdate.SUCCESSADD)
                                 {
                                     _nFilesThatHaveBeenUpdated++;
                                 }
@@ -181,8 +178,7 @@ namespace N1_Updater
                                     if (u.FileName == "N1Code.dot" || u.FileName == "N1Ribbon.dotm")
                                     {
                                         programPath = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Winword.exe");
-                                        objPath = programPath.GetValue("Path");
-                                        APP_PATH = objPath as string;
+                                        APP_PATH = programPath.GetValue("Path") as string;
                                         // The registry Path value is appended to directly, so it
                                         // must end with a separator for STARTUP to become a
                                         // subfolder.
@@ -237,7 +233,7 @@ namespace N1_Updater
                                     // Open the MySQL msi installer
                                     MessageBox.Show("Update Cycle Completed. A new version of the MySQL ODBC driver is required to continue running Lorlanex. This will be opened and installed now.");
                                     runOdbcInstaller = false;
-                                    System.Diagnostics.Process.Start("mysql-connector-odbc-5.3.4-win32.msi");
+                                    Process.Start("mysql-connector-odbc-5.3.4-win32.msi");
                                 }
                                 else
                                 {
@@ -322,7 +318,7 @@ namespace N1_Updater
         }   // bool CheckProgramFilesDirectory()
 
         /// <summary>
-        /// Add a status message to the status are on the form and change the progress bar to whatever the argument says
+        /// Add a status message to the status area on the form and change the progress bar to whatever the argument says
         /// </summary>
         void AddStatus(int iProgress, string sStatus)
         {
@@ -352,11 +348,11 @@ namespace N1_Updater
             _lstUpdates = new List<SwUpdate>();
             _iTotalBytesToDownload = 0;     // Keep a running total of the bytes so we can calculate % progress
 
-            int _UserId = 0;
+            int iUserId = 0;
 
             string authEndPoint;
 
-            #region api endpoint go path build
+            #region api endpoint path build
             // A missing "auth" or "api" host entry becomes an empty string. In that case the
             // endpoint paths start with "/api/V1/...".
             if (!_dbSetupForm_InfoFromN1Engine.Host.TryGetValue("auth", out authEndPoint))
@@ -368,33 +364,33 @@ namespace N1_Updater
                 apiBaseUrl = "";
 
             // configure authenticated API client
-            string goPath = $"{ apiBaseUrl }/api/V1/n1user";
+            string userPath = $"{ apiBaseUrl }/api/V1/n1user";
             
             N1ApiClient client = new N1ApiClient(authEndPoint
-                , goPath
+                , userPath
                 , _dbSetupForm_InfoFromN1Engine.SelectedConnection.Username
                 , _dbSetupForm_InfoFromN1Engine.SelectedConnection.Password);
 
             // get user authentication status and swRev
-            HttpClientResponse responsePrivate = await client.GetResponse();
+            HttpClientResponse userResponse = await client.GetResponse();
 
             #endregion
 
             try
             {
                 // new result object for response to access Error bool
-                if (!responsePrivate.Error && responsePrivate.Response?.Length > 0)
+                if (!userResponse.Error && userResponse.Response?.Length > 0)
                 {                    
                     // Parse the resulting JSON string into C# objects
-                    dynamic UpdaterUser = JToken.Parse(responsePrivate.Response);
+                    dynamic UpdaterUser = JToken.Parse(userResponse.Response);
 
                     // Is the user still active? (if yes, find info, if no: send message and do not allow update.)
                     if ((bool)(UpdaterUser?.isActive ?? false))
                     {
                         // A missing legacyUserId is sent as 0.
-                        _UserId = (int)(UpdaterUser?.legacyUserId ?? 0);
+                        iUserId = (int)(UpdaterUser?.legacyUserId ?? 0);
 
-                        string swRev = (UpdaterUser?.swRev ?? "");
+                        string swRev = UpdaterUser?.swRev ?? "";
 
                         // swRev is parsed with the current culture. A missing or unparsable value
                         // becomes 0, which is sent in the search model and later compared with
@@ -420,7 +416,7 @@ namespace N1_Updater
                 _nFilesToBeUpdated = 0;
                 _nFilesThatHaveBeenUpdated = 0;
 
-                #region  calling latest sw revods from api
+                #region calling latest sw revisions from api
 
                 var path = $"{ apiBaseUrl }/api/V1/util/GetLatestSoftwareRevisionsForExcel";
                 
@@ -429,7 +425,7 @@ namespace N1_Updater
                     , _dbSetupForm_InfoFromN1Engine.SelectedConnection.Username
                     , _dbSetupForm_InfoFromN1Engine.SelectedConnection.Password);
 
-                ExcelSoftwareRevisionSearchModel excelSoftwareRevisionSearchModel = new ExcelSoftwareRevisionSearchModel { SwRev = _dblSwRev, UserId = _UserId};
+                ExcelSoftwareRevisionSearchModel excelSoftwareRevisionSearchModel = new ExcelSoftwareRevisionSearchModel { SwRev = _dblSwRev, UserId = iUserId};
 
                 HttpClientResponse postResponse = await clientPost.PostAsJson(excelSoftwareRevisionSearchModel);
 
